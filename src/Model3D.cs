@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Model3D : MonoBehaviour {
+
+	private void Start () {
+		
+	}
+	
+	private void FixedUpdate () {
+		transform.gameObject.transform.Rotate(new Vector3(0, 0.5f, 0));
+	}
+}
