@@ -32,7 +32,7 @@ public class PopupUnlocked : MonoBehaviour
 
         string unlockedTextContent;
 
-        if (unlockable.unlockType == Unlockable.UnlockType.NONE)
+        if (unlockable.unlockType == Unlockable.UnlockType.DEFAULT)
         {
             unlockedTextContent = "Starter cat";
         }
