@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 public class FakeAdAPI {
 
@@ -12,8 +13,9 @@ public class FakeAdAPI {
 
     public static void ShowWithOptions()
     {
-        FakeAd ad = new FakeAd();
-        ad.PlayAd();
+        // The ad plays itself from Start; AdCompleted destroys the screen it sits under.
+        FakeAd ad = new GameObject("FakeAd", typeof(RawImage), typeof(FakeAd)).GetComponent<FakeAd>();
+        ad.transform.SetParent(new GameObject("FakeAdScreen").transform);
 
         adDisplayListener("playing");
     }

@@ -153,6 +153,13 @@ public class PopupAd : MonoBehaviour
         transform.parent.gameObject.SetActive(true);
     }
 
+    // The yes button: plays the video, and its end grants the reward.
+    public void WatchAd()
+    {
+        FakeAdAPI.SetDisplayListener(state => { if (state == "complete") AdReward(); });
+        FakeAdAPI.Show();
+    }
+
     public void AdReward()
     {
         okButton.SetActive(true);

@@ -25,58 +25,29 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         bool playing;
-        float startedAt, startPosition, timeValue;
+        float startedAt;
 
         public AudioClip clip;
         public float pitch = 1f;
-        public float volume = 1f;
+        public float time;
         public AudioMixerGroup outputAudioMixerGroup;
 
         // Host side: the last clip PlayOneShot was given.
         public AudioClip lastOneShot { get; private set; }
 
-        // Seconds into the clip: where the next Play starts, or where playback is while playing.
-        public float time
-        {
-            get { return isPlaying ? Position : timeValue; }
-            set
-            {
-                if (isPlaying) { startPosition = value; startedAt = Time.time; }
-                else timeValue = value;
-            }
-        }
+        // From Play until Stop, or until the rest of the clip (from time) has passed.
+        public bool isPlaying { get { return playing && Time.time - startedAt < clip.length - time; } }
 
-        float Position { get { return startPosition + (Time.time - startedAt) * Mathf.Abs(pitch); } }
-
-        // From Play until Stop, or until the rest of the clip has passed at this pitch.
-        public bool isPlaying
-        {
-            get { return playing && clip != null && isActiveAndEnabled && Position < clip.length; }
-        }
-
-        // Starts the clip from time (then back to 0 for the next Play); nothing without a clip or
-        // on a source that is not active and enabled.
         public void Play()
         {
-            if (clip == null || !isActiveAndEnabled) return;
             playing = true;
             startedAt = Time.time;
-            startPosition = timeValue;
-            timeValue = 0f;
         }
 
-        public void Stop()
-        {
-            playing = false;
-            timeValue = 0f;
-        }
+        public void Stop() { playing = false; }
 
         // Sounds over whatever plays; isPlaying does not count it.
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip == null) { Debug.LogWarning("PlayOneShot was called with a null AudioClip."); return; }
-            if (isActiveAndEnabled) lastOneShot = clip;
-        }
+        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
     }
 }
 

@@ -22,35 +22,22 @@ namespace UnityEngine
         // Arrays go in and out as copies, as the engine's do; null stands for empty.
         static T[] Copy<T>(T[] a) { return a == null ? new T[0] : (T[])a.Clone(); }
 
-        // A per-vertex array must be empty or as long as the vertices, else the engine refuses it.
-        T[] PerVertex<T>(T[] value, T[] old, string what)
-        {
-            if (value == null || value.Length == 0 || value.Length == verticesValue.Length) return Copy(value);
-            Debug.LogError("Mesh." + what + " is out of bounds. The supplied array needs to be the same size as the Mesh.vertices array.");
-            return old;
-        }
-
         public Vector3[] vertices { get { return Copy(verticesValue); } set { verticesValue = Copy(value); } }
-        public Vector3[] normals { get { return Copy(normalsValue); } set { normalsValue = PerVertex(value, normalsValue, "normals"); } }
-        public Vector4[] tangents { get { return Copy(tangentsValue); } set { tangentsValue = PerVertex(value, tangentsValue, "tangents"); } }
-        public Color[] colors { get { return Copy(colorsValue); } set { colorsValue = PerVertex(value, colorsValue, "colors"); } }
-        public Vector2[] uv { get { return Copy(uvValue); } set { uvValue = PerVertex(value, uvValue, "uv"); } }
+        public Vector3[] normals { get { return Copy(normalsValue); } set { normalsValue = Copy(value); } }
+        public Vector4[] tangents { get { return Copy(tangentsValue); } set { tangentsValue = Copy(value); } }
+        public Color[] colors { get { return Copy(colorsValue); } set { colorsValue = Copy(value); } }
+        public Vector2[] uv { get { return Copy(uvValue); } set { uvValue = Copy(value); } }
 
-        public Color32[] colors32
-        {
-            get { return System.Array.ConvertAll(colorsValue, c => (Color32)c); }
-            set { colors = value == null ? null : System.Array.ConvertAll(value, c => (Color)c); }
-        }
+        public Color32[] colors32 { get { return System.Array.ConvertAll(colorsValue, c => (Color32)c); } }
 
-        public void SetColors(List<Color> inColors) { colors = inColors?.ToArray(); }
-        public void SetColors(List<Color32> inColors) { colors32 = inColors?.ToArray(); }
+        public void SetColors(List<Color> inColors) { colors = inColors.ToArray(); }
+        public void SetColors(List<Color32> inColors) { colors = inColors.ConvertAll(c => (Color)c).ToArray(); }
 
         public int subMeshCount
         {
             get { return submeshes.Count; }
             set
             {
-                if (value < 0) { Debug.LogError("Mesh.subMeshCount can not be negative."); return; }
                 while (submeshes.Count > value) submeshes.RemoveAt(submeshes.Count - 1);
                 while (submeshes.Count < value) submeshes.Add(new int[0]);
             }
@@ -67,35 +54,14 @@ namespace UnityEngine
             }
             set
             {
-                if (!ValidIndices(value)) return;
                 submeshes.Clear();
                 submeshes.Add(Copy(value));
             }
         }
 
-        public int[] GetTriangles(int submesh)
-        {
-            if (submesh >= 0 && submesh < submeshes.Count) return Copy(submeshes[submesh]);
-            Debug.LogError("Failed getting triangles. Submesh index is out of bounds.");
-            return new int[0];
-        }
+        public int[] GetTriangles(int submesh) { return Copy(submeshes[submesh]); }
 
-        public void SetTriangles(int[] triangles, int submesh)
-        {
-            if (submesh < 0 || submesh >= submeshes.Count) { Debug.LogError("Failed setting triangles. Submesh index is out of bounds."); return; }
-            if (ValidIndices(triangles)) submeshes[submesh] = Copy(triangles);
-        }
-
-        bool ValidIndices(int[] tris)
-        {
-            if (tris == null) return true;
-            if (tris.Length % 3 != 0) { Debug.LogError("Failed setting triangles. The number of supplied triangle indices must be a multiple of 3."); return false; }
-            foreach (int i in tris)
-            {
-                if (i < 0 || i >= verticesValue.Length) { Debug.LogError("Failed setting triangles. Some indices are referencing out of bounds vertices."); return false; }
-            }
-            return true;
-        }
+        public void SetTriangles(int[] triangles, int submesh) { submeshes[submesh] = Copy(triangles); }
 
         public void RecalculateBounds() { }
         public void RecalculateNormals() { }
@@ -231,38 +197,32 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { colours[name] = value; }
     }
 
-    // Plays for `duration` seconds of Time.time from Play (no looping, no particles simulated).
-    public class ParticleSystem : Component
+    // Plays for `duration` seconds of Time.time from Play (no looping, no particles simulated). A
+    // behaviour here, so that it can play when its object becomes active, as the engine's does.
+    public class ParticleSystem : MonoBehaviour
     {
         public float duration = 1f;
+        public bool playOnAwake = true;
         public Color startColor = Color.white;
         bool played;
         float startTime;
 
-        IEnumerable<ParticleSystem> Systems(bool withChildren)
+        void OnEnable()
         {
-            yield return this;
-            if (!withChildren || (object)owner == null) yield break;
-            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) if (p != this) yield return p;
+            if (playOnAwake) Play();
         }
 
         public bool isPlaying { get { return played && Time.time - startTime < duration; } }
 
-        public void Play(bool withChildren = true)
+        public void Play()
         {
-            foreach (ParticleSystem p in Systems(withChildren)) { p.played = true; p.startTime = Time.time; }
+            played = true;
+            startTime = Time.time;
         }
 
-        public void Stop(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Systems(withChildren)) p.played = false;
-        }
+        public void Stop() { played = false; }
 
-        public bool IsAlive(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Systems(withChildren)) if (p.isPlaying) return true;
-            return false;
-        }
+        public bool IsAlive() { return isPlaying; }
     }
 
     // Records each trigger asked for, in order, for the host and tests.
@@ -273,13 +233,11 @@ namespace UnityEngine
         public void SetTrigger(string name) { triggers.Add(name); }
     }
 
-    // Records the Time.time of each Play of the default clip, for the host and tests.
+    // Counts the plays of the default clip, for the host and tests.
     public class Animation : Behaviour
     {
-        public readonly List<float> plays = new List<float>();
+        public int playCount;
 
-        public int playCount { get { return plays.Count; } }
-
-        public bool Play() { plays.Add(Time.time); return true; }
+        public bool Play() { playCount++; return true; }
     }
 }

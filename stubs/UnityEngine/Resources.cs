@@ -31,8 +31,6 @@ namespace UnityEngine
         static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
             IncludeFields = true,
-            AllowTrailingCommas = true,
-            ReadCommentHandling = JsonCommentHandling.Skip,
             TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { FieldsOnly } },
         };
 
@@ -67,15 +65,10 @@ namespace UnityEngine
             return file == null ? null : (T)Asset(file, typeof(T));
         }
 
-        // Every file in the folder, by name; a path naming a file gives that one asset.
+        // Every file in the folder, by name.
         public static T[] LoadAll<T>(string path) where T : Object
         {
             string dir = Path.Combine(Folder, path);
-            if (!Directory.Exists(dir))
-            {
-                T one = Load<T>(path.TrimEnd('/'));
-                return one == null ? new T[0] : new[] { one };
-            }
             List<T> found = new List<T>();
             foreach (string file in Files(dir))
             {
@@ -88,10 +81,7 @@ namespace UnityEngine
         {
             List<string> files = new List<string>();
             if (!Directory.Exists(dir)) return files;
-            foreach (string f in Directory.GetFiles(dir))
-            {
-                if (!f.EndsWith(".meta", StringComparison.Ordinal)) files.Add(f);
-            }
+            files.AddRange(Directory.GetFiles(dir));
             files.Sort(StringComparer.Ordinal);
             return files;
         }
@@ -105,7 +95,6 @@ namespace UnityEngine
             else if (type == typeof(AudioClip)) asset = new AudioClip(name, 1f);
             else if (type == typeof(Material)) asset = new Material((Shader)null);
             else if (type == typeof(GameObject)) asset = Placeholder(name);
-            else if (!typeof(Component).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null) asset = (Object)Activator.CreateInstance(type);
             else return null;
             asset.name = name;
             return cache[(file, type)] = asset;
@@ -127,7 +116,6 @@ namespace UnityEngine
         // Every live object of the type, inactive ones and loaded assets too, in an array of that type.
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
-            if (!typeof(Object).IsAssignableFrom(type)) throw new ArgumentException(type + " is not an engine object type.");
             List<Object> found = new List<Object>();
             foreach (GameObject go in EngineHost.Objects)
             {
@@ -144,6 +132,5 @@ namespace UnityEngine
             return result;
         }
 
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object { return (T[])FindObjectsOfTypeAll(typeof(T)); }
     }
 }

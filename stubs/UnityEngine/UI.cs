@@ -5,7 +5,6 @@
  * moves the colour's alpha over time, a click is what the host delivers with OnPointerClick.
  */
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -25,38 +24,27 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        static Material defaultMaterial;
-        Material materialValue;
         int fade;
 
         public Color color = Color.white;
-
-        // Null gives the shared default material back, as the engine does.
-        public virtual Material material
-        {
-            get { return materialValue ?? (defaultMaterial = defaultMaterial ?? new Material((Shader)null) { name = "Default UI Material" }); }
-            set { materialValue = value; }
-        }
+        public Material material;
 
         public virtual Texture mainTexture { get { return null; } }
 
         public virtual void SetAllDirty() { }
 
-        // Moves color.a to alpha over duration seconds (scaled or not); at once when the graphic is
-        // not active. A later call replaces a fade under way.
+        // Moves color.a to alpha over duration seconds (scaled or not); a later call replaces a fade
+        // under way.
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
-            fade++;
-            if (duration <= 0f || !isActiveAndEnabled) color.a = alpha;
-            else StartCoroutine(Fade(fade, color.a, alpha, duration, ignoreTimeScale));
+            StartCoroutine(Fade(++fade, color.a, alpha, duration, ignoreTimeScale));
         }
 
         IEnumerator Fade(int id, float from, float to, float duration, bool ignoreTimeScale)
         {
-            for (float t = 0f; t < duration;)
+            for (float t = 0f; t < duration && fade == id;)
             {
                 yield return null;
-                if (fade != id) yield break;
                 t += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
                 color.a = Mathf.Lerp(from, to, t / duration);
             }
@@ -83,22 +71,13 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-
-        public bool IsInteractable() { return interactable; }
     }
 
     public class Button : Selectable, IPointerClickHandler
     {
         public class ButtonClickedEvent : UnityEvent { }
 
-        ButtonClickedEvent clickEvent;
-        List<object> clickCalls;
-
-        public ButtonClickedEvent onClick
-        {
-            get { return UnityEventBase.Bind(ref clickEvent, ref clickCalls); }
-            set { clickEvent = value; clickCalls = value?.calls; }
-        }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
         // A click: onClick runs when the button is active, enabled and interactable.
         public void OnPointerClick(PointerEventData eventData)
@@ -111,31 +90,20 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
 
-        SliderEvent valueEvent;
-        List<object> valueCalls;
-        float valueField, minValueField, maxValueField = 1f;
+        public SliderEvent onValueChanged = new SliderEvent();
+        float valueField;
 
-        public SliderEvent onValueChanged
+        // Kept within 0..1; onValueChanged runs when the value changes.
+        public float value
         {
-            get { return UnityEventBase.Bind(ref valueEvent, ref valueCalls); }
-            set { valueEvent = value; valueCalls = value?.calls; }
-        }
-
-        public float minValue { get { return minValueField; } set { minValueField = value; Set(valueField, true); } }
-
-        public float maxValue { get { return maxValueField; } set { maxValueField = value; Set(valueField, true); } }
-
-        // Kept within minValue..maxValue; onValueChanged runs when the kept value changes.
-        public float value { get { return valueField; } set { Set(value, true); } }
-
-        public void SetValueWithoutNotify(float input) { Set(input, false); }
-
-        void Set(float input, bool notify)
-        {
-            float v = Mathf.Clamp(input, minValueField, maxValueField);
-            if (v == valueField) return;
-            valueField = v;
-            if (notify) onValueChanged.Invoke(v);
+            get { return valueField; }
+            set
+            {
+                float v = Mathf.Clamp01(value);
+                if (v == valueField) return;
+                valueField = v;
+                onValueChanged.Invoke(v);
+            }
         }
     }
 
@@ -143,26 +111,19 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
-        ToggleEvent valueEvent;
-        List<object> valueCalls;
+        public ToggleEvent onValueChanged = new ToggleEvent();
         bool isOnField;
 
-        public ToggleEvent onValueChanged
-        {
-            get { return UnityEventBase.Bind(ref valueEvent, ref valueCalls); }
-            set { valueEvent = value; valueCalls = value?.calls; }
-        }
-
         // onValueChanged runs when the value changes.
-        public bool isOn { get { return isOnField; } set { Set(value, true); } }
-
-        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
-
-        void Set(bool value, bool notify)
+        public bool isOn
         {
-            if (value == isOnField) return;
-            isOnField = value;
-            if (notify) onValueChanged.Invoke(value);
+            get { return isOnField; }
+            set
+            {
+                if (value == isOnField) return;
+                isOnField = value;
+                onValueChanged.Invoke(value);
+            }
         }
 
         // A click flips isOn when the toggle is active, enabled and interactable.
