@@ -22,7 +22,9 @@ public abstract class GameTest
 	{
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
+		Unlockables.Initialize();
 		Unlockables.Reset();
+		foreach (Unlockable u in Unlockables.AllCatSkins.Values.Cast<Unlockable>().Concat(Unlockables.AllItems.Values)) u.isNew = false;
 		CollectiblesUI.targetKey = null;
 		UnityEngine.Random.InitState(1);
 		Console.SetOut(log);

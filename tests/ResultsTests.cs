@@ -37,7 +37,9 @@ public class ResultsTests : GameTest
 		Assert.Equal("gh_beanie", CollectiblesUI.targetKey);
 		Assert.True(Unlockables.GetUnlocked("gh_beanie"));
 		Assert.Equal("10", TextOf("MostCats"));
-		Do("wait 1");
+		Do("click UnlockView", "wait 2");
+		Assert.True(Named("ItemsView").activeSelf);
+		Assert.Equal(1 - 200f / 1200, Named("ItemsView").GetComponent<UnityEngine.UI.ScrollRect>().verticalNormalizedPosition, 2);
 
 		EngineHost.Reset();
 		PlayerPrefs.Reload();
