@@ -60,19 +60,12 @@ namespace UnityEngine
     // follow from the collider or the body given.
     public class Collision
     {
-        GameObject go;
-        Transform tr;
+        public GameObject gameObject;
         public Rigidbody rigidbody;
         public Collider collider;
         public ContactPoint[] contacts = new ContactPoint[0];
 
-        public GameObject gameObject
-        {
-            get { return (object)go != null ? go : (object)collider != null ? collider.gameObject : rigidbody?.gameObject; }
-            set { go = value; }
-        }
-
-        public Transform transform { get { return (object)tr != null ? tr : gameObject?.transform; } set { tr = value; } }
+        public Transform transform { get { return gameObject.transform; } }
     }
 
     public enum ConfigurableJointMotion { Locked, Limited, Free }

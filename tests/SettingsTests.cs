@@ -1,0 +1,70 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// J15 sound settings and pause, J16 sliding menus and pressed buttons.
+public class SettingsTests : GameTest
+{
+	[Fact]
+	public void SoundSettingsAreStoredAndReachTheMixerAndTheMusic()
+	{
+		StartGame();
+		FMOD.Studio.EventInstance music = FMODUnity.RuntimeManager.Instances.Last();
+		Assert.True(music.isPlaying);
+		Do("click MenuButton", "wait 0.1");
+		Assert.Equal(1, music.getParameterValue("isPaused"));
+		Do("click Settings", "wait 5.1");
+		Assert.True(Named("Settings Menu").activeSelf);
+		Assert.False(Named("Menu").activeSelf);
+		Assert.Equal(0, Game.scoreData.gameIsPaused);
+
+		Do("click MusicToggle", "click SFXToggle", "wait 0.1");
+		Assert.True(VolumeControl.musicMuted);
+		Assert.Equal(1, PlayerPrefs.GetInt("gameMusicMutedPref"));
+		Assert.Equal(1, music.getParameterValue("isMuted"));
+		Assert.True(VolumeControl.sfxMuted);
+		GameManager.VolumeControl.SFX.audioMixer.GetFloat("SFXVolume", out float decibels);
+		Assert.Equal(-80, decibels);
+
+		Named("MusicSlider").GetComponent<Slider>().value = 0.25f;
+		Named("SFXSlider").GetComponent<Slider>().value = 0.5f;
+		Do("click SFXToggle", "wait 0.1");
+		Assert.Equal(0.25f, music.getParameterValue("Volume"));
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("gameMusicVolumePref"));
+		GameManager.VolumeControl.SFX.audioMixer.GetFloat("SFXVolume", out decibels);
+		Assert.Equal(-6.02f, decibels, 2);
+		Assert.Equal(9, music.getParameterValue("Lives"));
+		Assert.Equal(GameManager.Timer.time, music.getParameterValue("Time"), 1);
+		Assert.Equal(4, music.getParameterValue("Progress"));
+	}
+
+	[Fact]
+	public void MenusSlideAndAButtonActsOnceItsPanelSlidBack()
+	{
+		StartGame();
+		Do("click MenuButton", "wait 2.5");
+		RectTransform menu = (RectTransform)Named("Menu").transform;
+		Assert.InRange(menu.anchoredPosition.y, 900, 1020);
+		Do("wait 2.6");
+		Assert.Equal(1920, menu.anchoredPosition.y, 0);
+
+		ButtonPressText press = Named("Resume").GetComponent<ButtonPressText>();
+		Transform label = Named("ResumeLabel").transform;
+		Vector3 rest = label.position;
+		press.OnPointerDown(new PointerEventData());
+		Assert.Equal(rest.y - 5, label.position.y);
+		press.OnPointerUp(new PointerEventData());
+		Assert.Equal(rest, label.position);
+
+		Do("click Resume", "wait 2.5");
+		Assert.Equal(1, Game.scoreData.gameIsPaused);
+		Assert.True(Named("Menu").activeSelf);
+		Assert.InRange(menu.anchoredPosition.y, 900, 1020);
+		Do("wait 2.6");
+		Assert.Equal(0, Game.scoreData.gameIsPaused);
+		Assert.False(Named("Menu").activeSelf);
+	}
+}
