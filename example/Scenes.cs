@@ -185,6 +185,7 @@ public static class Scenes
 
 		GameObject ground = Obj("Box", null, typeof(BoxCollider));
 		ground.tag = "Box";
+		ground.AddComponent<Sticky>().isBox = true;
 		GameObject kill = Obj("KillCats", null, typeof(BoxCollider), typeof(KillCats));
 		kill.transform.position = new Vector3(0, -10, 0);
 		Obj("Screams", kill, typeof(AudioSource));
@@ -234,6 +235,7 @@ public static class Scenes
 			reference.stickyCollision = Clip("CatStick");
 			reference.boxCollision = Clip("BoxBump");
 			reference.collisionParticles = bump;
+			cat.AddComponent<Sticky>();
 			cat.AddComponent<ParticleSystem>().playOnAwake = false;
 			ItemManager items = cat.AddComponent<ItemManager>();
 			foreach (Item.Type type in Enum.GetValues(typeof(Item.Type)))
@@ -384,7 +386,7 @@ public static class Scenes
 		}
 		FlushFont flush = Obj("FlushFontHolder", settings, typeof(FlushFont)).GetComponent<FlushFont>();
 		flush.fontResource = new Font { name = "GameFont" };
-		Button("FlushFont", settings, "Flush font", flush, "ClearDynamicFont", null);
+		SlideBack(Button("FlushFont", settings, "Flush font", flush, "ClearDynamicFont", null, settings, "SetActive", false), settingsMotion);
 	}
 
 	static void Volume(bool music, float volume, bool muted)

@@ -37,6 +37,12 @@ public class CollectionTests : GameTest
 		Assert.False(Named("Lock:skin_cyan_socks").activeSelf);
 		Assert.Contains(Unlockables.CatMaterials[CatSkin.Color.CYAN], m => m.name == "skin_cyan_socks");
 
+		Quaternion turned = Named("Model3D").transform.rotation;
+		Named("CatsViewContent").transform.position += Vector3.up;
+		Do("wait 0.1");
+		Assert.False(Named("CollectionsArrow").activeSelf);
+		Assert.NotEqual(turned, Named("Model3D").transform.rotation);
+
 		Do("click ItemsTabButton");
 		Assert.True(Named("ItemsView").activeSelf);
 		Assert.False(Named("CatsView").activeSelf);

@@ -122,6 +122,7 @@ public class PlayTests : GameTest
 		StartGame();
 		PastTutorial();
 		Do("tap 540 960", "land");
+		Assert.Equal(ConfigurableJointMotion.Locked, Newest().GetComponent<ConfigurableJoint>().angularZMotion);
 		GameObject chunk = Newest().transform.parent.gameObject;
 		Assert.NotNull(chunk.GetComponent<RigidBodyChunk>());
 		Assert.Equal("CatStick", Cats()[0].GetComponents<AudioSource>()[1].lastOneShot.name);

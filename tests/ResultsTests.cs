@@ -108,6 +108,7 @@ public class ResultsTests : GameTest
 		Do("click OK", "click FreeStardust");
 		Assert.False(Named("Yes").activeSelf);
 		Assert.StartsWith("New video available in 4:5", TextOf("PopupText"));
+		Assert.Equal(0, PlayerPrefs.GetInt("AdsAvailable"));
 		Do("click OK");
 
 		PlayerPrefs.SetString("AdTimer", System.DateTime.Now.AddSeconds(-1).ToBinary().ToString());

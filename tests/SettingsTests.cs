@@ -39,6 +39,10 @@ public class SettingsTests : GameTest
 		Assert.Equal(9, music.getParameterValue("Lives"));
 		Assert.Equal(GameManager.Timer.time, music.getParameterValue("Time"), 1);
 		Assert.Equal(4, music.getParameterValue("Progress"));
+
+		Do("click FlushFont", "wait 5.1");
+		Assert.Contains("Flushed Font", log.ToString());
+		Assert.False(Named("Settings Menu").activeSelf);
 	}
 
 	[Fact]
