@@ -34,8 +34,6 @@ namespace FMOD.Studio
 
         public void setParameterValue(string name, float value) { if (!isReleased) parameters[name] = value; }
 
-        public void getParameterValue(string name, out float value) { value = getParameterValue(name); }
-
         public float getParameterValue(string name) { return parameters.TryGetValue(name, out float v) ? v : 0f; }
 
         public void start() { if (!isReleased) isPlaying = true; }
@@ -51,7 +49,6 @@ namespace FMOD.Studio
 
         public void set3DAttributes(FMOD.ATTRIBUTES_3D attributes) { if (!isReleased) this.attributes = attributes; }
 
-        public override string ToString() { return "EventInstance " + path; }
     }
 
     // Which events a bus carries is set in the sound project, not known here: a bus records the

@@ -107,7 +107,7 @@ public class EffectsTests : GameTest
 		Assert.Equal(15, new Vector2(p.x, p.z).magnitude, 3);
 		Assert.InRange(p.y, 5, 30);
 		Assert.InRange(Mathf.Atan2(p.z, p.x) * Mathf.Rad2Deg, 90 - 18.5f, 90 + 18.5f);
-		Assert.Equal(Mathf.Repeat(90 - Mathf.Atan2(p.z, p.x) * Mathf.Rad2Deg, 360), comet.eulerAngles.y, 2);
+		Assert.Equal((450 - Mathf.Atan2(p.z, p.x) * Mathf.Rad2Deg) % 360, comet.eulerAngles.y, 2);
 
 		CameraController.Instance.transform.position = new Vector3(0, 20, 0);
 		Do("wait 0.1");

@@ -9,7 +9,7 @@ using Xunit;
 
 // Each test starts from an empty engine and empty saved progress, in a PlayerPrefs file of its own,
 // and plays through the example's host and scenes as a player would.
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	protected readonly StringWriter log = new StringWriter();
 
@@ -28,6 +28,12 @@ public abstract class GameTest
 		CollectiblesUI.targetKey = null;
 		UnityEngine.Random.InitState(1);
 		Console.SetOut(log);
+	}
+
+	// No script threw along the way (the engine would only have logged it).
+	public void Dispose()
+	{
+		Assert.Empty(EngineHost.Errors.Select(e => e.ToString()));
 	}
 
 	protected static void Do(params string[] commands)

@@ -36,18 +36,6 @@ namespace UnityEngine
             }
         }
 
-        public int length => list.Count;
-
-        // Returns the index of the new key, or -1 when a key already sits at that time.
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < list.Count && list[i].time < key.time) i++;
-            if (i < list.Count && list[i].time == key.time) return -1;
-            list.Insert(i, key);
-            return i;
-        }
-
         public float Evaluate(float time)
         {
             int n = list.Count;

@@ -413,11 +413,6 @@ namespace UnityEngine
             EngineHost.Invokes.Add(new EngineHost.Pending { owner = this, method = methodName, due = Time.time + time });
         }
 
-        public void CancelInvoke()
-        {
-            EngineHost.Invokes.RemoveAll(p => p.owner == this);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this, routine = routine };
@@ -425,8 +420,6 @@ namespace UnityEngine
             EngineHost.Step(c);
             return c;
         }
-
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 
         public static void print(object message) { Debug.Log(message); }
     }

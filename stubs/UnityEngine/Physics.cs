@@ -10,11 +10,10 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         public bool isKinematic;
         public float mass = 1f;
         public float drag;
-        public bool useGravity = true;
 
         public Rigidbody() { }
 
@@ -38,7 +37,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider { }

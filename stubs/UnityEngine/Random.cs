@@ -26,15 +26,5 @@ namespace UnityEngine
             return Math.Clamp(f, Math.Min(a, b), Math.Max(a, b));
         }
 
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f), phi = Range(0f, 2f * MathF.PI), r = MathF.Sqrt(1f - z * z);
-                return new Vector3(r * MathF.Cos(phi), r * MathF.Sin(phi), z);
-            }
-        }
-
-        public static Vector3 insideUnitSphere => onUnitSphere * MathF.Cbrt(value);
     }
 }

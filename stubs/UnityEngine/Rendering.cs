@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Mesh : Object
     {
-        Vector3[] verticesValue = new Vector3[0], normalsValue = new Vector3[0];
+        Vector3[] verticesValue = new Vector3[0];
         Vector4[] tangentsValue = new Vector4[0];
         Color[] colorsValue = new Color[0];
         Vector2[] uvValue = new Vector2[0];
@@ -23,7 +23,6 @@ namespace UnityEngine
         static T[] Copy<T>(T[] a) { return a == null ? new T[0] : (T[])a.Clone(); }
 
         public Vector3[] vertices { get { return Copy(verticesValue); } set { verticesValue = Copy(value); } }
-        public Vector3[] normals { get { return Copy(normalsValue); } set { normalsValue = Copy(value); } }
         public Vector4[] tangents { get { return Copy(tangentsValue); } set { tangentsValue = Copy(value); } }
         public Color[] colors { get { return Copy(colorsValue); } set { colorsValue = Copy(value); } }
         public Vector2[] uv { get { return Copy(uvValue); } set { uvValue = Copy(value); } }
@@ -70,7 +69,6 @@ namespace UnityEngine
         {
             Mesh m = new Mesh { name = name + " Instance" };
             m.verticesValue = Copy(verticesValue);
-            m.normalsValue = Copy(normalsValue);
             m.tangentsValue = Copy(tangentsValue);
             m.colorsValue = Copy(colorsValue);
             m.uvValue = Copy(uvValue);
