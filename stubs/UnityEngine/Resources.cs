@@ -1,7 +1,7 @@
 /*
  * Plain stand-in for the engine's Resources, TextAsset and JsonUtility. Assets are loaded from the
  * folder "Resources" beside the game's assembly, matching file names with any extension: a
- * TextAsset gets the file's text; AudioClip, Material, GameObject (and other plain asset types) are
+ * TextAsset gets the file's text; AudioClip, Material and GameObject are
  * blank placeholders named after the file. Each asset is made once. Placeholder GameObjects are kept
  * under one inactive root, so they are out of play and their clones are active. JsonUtility reads
  * public fields with System.Text.Json and leaves [NonSerialized] ones alone.
@@ -55,7 +55,7 @@ namespace UnityEngine
 
         static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-        internal static bool IsAsset(GameObject go) { return (object)go != null && ReferenceEquals(go, assetRoot); }
+        internal static bool IsAsset(GameObject go) { return ReferenceEquals(go, assetRoot); }
 
         public static T Load<T>(string path) where T : Object
         {
