@@ -79,7 +79,6 @@ namespace UnityEngine
         static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null) return (Object)original.MemberwiseClone();
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyHierarchy(source, null, map);
             copy.name = source.name + "(Clone)";
