@@ -226,9 +226,9 @@ public static class Scenes
 		string[] names = { "Bean", "Loaf", "Sphere", "Tall", "Torus" };
 		for (int i = 0; i < names.Length; i++)
 		{
-			GameObject cat = Obj(names[i] + "Cat", prefabs, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshRenderer), typeof(SphereCollider), typeof(RigidBodyCombine));
+			GameObject cat = Obj(names[i] + "Cat", prefabs, typeof(Rigidbody), typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider), typeof(RigidBodyCombine));
 			cat.tag = "Cat";
-			cat.GetComponent<MeshFilter>().sharedMesh = Shape(4 + i);
+			cat.GetComponent<MeshFilter>().sharedMesh = cat.GetComponent<MeshCollider>().sharedMesh = Shape(4 + i);
 			CatReference reference = cat.AddComponent<CatReference>();
 			reference.catGameObject = cat;
 			reference.catCollision = Clip("CatBump");

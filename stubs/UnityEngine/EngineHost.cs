@@ -89,9 +89,19 @@ namespace UnityEngine
             }
         }
 
+        // A step that throws is reported, as a message's exception is, and ends that coroutine only.
         internal static void Step(Coroutine c)
         {
-            if (!c.owner.Alive || !c.routine.MoveNext())
+            bool more = false;
+            try
+            {
+                more = c.owner.Alive && c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Report(e);
+            }
+            if (!more)
             {
                 Coroutines.Remove(c);
                 return;

@@ -58,7 +58,13 @@ namespace UnityEngine
             }
         }
 
-        public int[] GetTriangles(int submesh) { return Copy(submeshes[submesh]); }
+        // Past the last submesh the engine logs an error and hands back no triangles.
+        public int[] GetTriangles(int submesh)
+        {
+            if (submesh >= 0 && submesh < submeshes.Count) return Copy(submeshes[submesh]);
+            Debug.LogError("Failed getting triangles. Submesh index is out of bounds.");
+            return new int[0];
+        }
 
         public void SetTriangles(int[] triangles, int submesh) { submeshes[submesh] = Copy(triangles); }
 
