@@ -35,12 +35,13 @@ public static class Host
 			case "drag": Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3])); break;
 			case "pinch": Pinch(n[0]); break;
 			case "click": Click(string.Join(" ", word.Skip(1))); break;
+			case "slide": Slide(string.Join(" ", word.Skip(1).Take(word.Length - 2)), n.Length > 1 ? n[n.Length - 1] : 0); break;
 			case "wait": EngineHost.Run(n[0]); break;
 			case "land": Land(); break;
 			case "fall": Fall(); break;
 			case "star": CatchStar(); break;
 			case "show": Show(); break;
-			default: Console.WriteLine("Commands: tap X Y, drag X1 Y1 X2 Y2, pinch D, click NAME, wait S, land, fall, star, show"); break;
+			default: Console.WriteLine("Commands: tap X Y, drag X1 Y1 X2 Y2, pinch D, click NAME, slide NAME VALUE, wait S, land, fall, star, show"); break;
 		}
 	}
 
@@ -98,19 +99,32 @@ public static class Host
 		Move(new[] { new PointerEventData { position = left, pressPosition = left }, new PointerEventData { position = right, pressPosition = right } }, new[] { step * -1, step });
 	}
 
+	// The active object of that name, or null with a word to the player.
+	static GameObject Active(string name)
+	{
+		GameObject go = UnityEngine.Object.FindObjectsOfType<GameObject>().LastOrDefault(g => g.name == name);
+		if (go == null) Console.WriteLine("No active object named " + name);
+		return go;
+	}
+
 	// Presses and releases the active object of that name, then clicks it.
 	static void Click(string name)
 	{
-		GameObject go = UnityEngine.Object.FindObjectsOfType<GameObject>().LastOrDefault(g => g.name == name);
-		if (go == null)
-		{
-			Console.WriteLine("No active object named " + name);
-			return;
-		}
+		GameObject go = Active(name);
+		if (go == null) return;
 		PointerEventData e = new PointerEventData { position = go.transform.position, pressPosition = go.transform.position };
 		foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(e);
 		foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(e);
 		foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(e);
+		EngineHost.Frame();
+	}
+
+	// Drags the handle of the active slider of that name to the value: its onValueChanged runs.
+	static void Slide(string name, float value)
+	{
+		GameObject go = Active(name);
+		if (go == null) return;
+		go.GetComponent<Slider>().value = value;
 		EngineHost.Frame();
 	}
 

@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 // J15 sound settings and pause, J16 sliding menus and pressed buttons.
@@ -29,9 +28,8 @@ public class SettingsTests : GameTest
 		GameManager.VolumeControl.SFX.audioMixer.GetFloat("SFXVolume", out float decibels);
 		Assert.Equal(-80, decibels);
 
-		Named("MusicSlider").GetComponent<Slider>().value = 0.25f;
-		Named("SFXSlider").GetComponent<Slider>().value = 0.5f;
-		Do("click SFXToggle", "wait 0.1");
+		Do("slide MusicSlider 0.25", "slide SFXSlider 0.5", "slide VolumeSlider 1", "click SFXToggle", "wait 0.1");
+		Assert.Contains("No active object named VolumeSlider", log.ToString());
 		Assert.Equal(0.25f, music.getParameterValue("Volume"));
 		Assert.Equal(0.25f, PlayerPrefs.GetFloat("gameMusicVolumePref"));
 		GameManager.VolumeControl.SFX.audioMixer.GetFloat("SFXVolume", out decibels);
