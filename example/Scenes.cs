@@ -336,7 +336,11 @@ public static class Scenes
 		Script<Bonus>("BannerBonus", banner.gameObject, "").gameObject.SetActive(false);
 		banner.target = Obj("BannerTarget", results).transform;
 		banner.target.position = new Vector3(540, 1500, 0);
-		Button("PlayAgain", results, "Play again").onClick.AddListener(() => SceneManager.LoadScene("Game"));
+		Button("PlayAgain", results, "Play again").onClick.AddListener(() =>
+		{
+			GameManager.Instance.ResetGame();
+			SceneManager.LoadScene("Game");
+		});
 		return total;
 	}
 

@@ -148,6 +148,7 @@ public class TotalScore : MonoBehaviour {
     public void GaveUp(bool gaveUp)
     {
         hasContinued = gaveUp;
+        GameManager.Instance.roundData.gaveUp = gaveUp;
     }
 
     public void setLerpSpeed(float ls)

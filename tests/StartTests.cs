@@ -42,10 +42,16 @@ public class StartTests : GameTest
 		Assert.DoesNotContain("Round Data", log.ToString());
 		PastTutorial();
 		Do("tap 540 960", "wait 121", "click PlayAgain", "wait 0.1");
-		Assert.Matches("Mixpanel: Round Data \\{Round Number=\\d+, Round Type=2, .*Pre-Continue Cats=2, ", log.ToString());
+		Assert.Matches("Mixpanel: Round Data \\{Round Number=\\d+, Round Type=2, Gave up=False, .*Pre-Continue Cats=2, ", log.ToString());
 		Assert.Equal(0, Game.roundData.totalCats);
 		Assert.InRange(GameManager.Timer.time, 119.8f, 120);
 		Assert.False(TotalScore.hasContinued);
+
+		// A round given up is sent as such, and the next one starts out of the pause menu.
+		Do("click MenuButton", "wait 5.1", "click GiveUp", "wait 5.1", "click PlayAgain", "wait 0.1");
+		Assert.Matches("Mixpanel: Round Data \\{.*Gave up=True, ", log.ToString());
+		Assert.Equal(0, Game.scoreData.gameIsPaused);
+		Assert.Equal(0, FMODUnity.RuntimeManager.Instances.Last().getParameterValue("isPaused"));
 	}
 
 	[Fact]
