@@ -35,7 +35,7 @@ public static class Host
 			case "drag": Drag(new Vector2(n[0], n[1]), new Vector2(n[2], n[3])); break;
 			case "pinch": Pinch(n[0]); break;
 			case "click": Click(string.Join(" ", word.Skip(1))); break;
-			case "slide": Slide(string.Join(" ", word.Skip(1).Take(word.Length - 2)), n.Length > 1 ? n[n.Length - 1] : 0); break;
+			case "slide": Slide(word[1], n[1]); break;
 			case "wait": EngineHost.Run(n[0]); break;
 			case "land": Land(); break;
 			case "fall": Fall(); break;
