@@ -27,7 +27,7 @@ public class CombineMesh2 : MonoBehaviour
             }
         }
 
-        Dictionary<int, int> combinedSubMeshes = new Dictionary<int, int>();
+        Dictionary<int, List<int>> combinedSubMeshes = new Dictionary<int, List<int>>();
         List<Material> distinctMaterials = new List<Material>();
 
         foreach (Material mat in thisObj.GetComponent<MeshRenderer>().sharedMaterials)
@@ -44,7 +44,7 @@ public class CombineMesh2 : MonoBehaviour
 
         var arrayDistinct = distinctMaterials.ToArray();
 
-        //map each distinct material index to the matching submesh of the other object
+        //map each distinct material index to the matching submeshes of the other object
         var arrayOther = targObj.GetComponent<MeshRenderer>().sharedMaterials;
         for (int i = 0; i < arrayDistinct.Length; i++)
         {
@@ -52,7 +52,8 @@ public class CombineMesh2 : MonoBehaviour
             {
                 if (arrayDistinct[i] == arrayOther[j])
                 {
-                    combinedSubMeshes.Add(i, j);
+                    if (!combinedSubMeshes.ContainsKey(i)) combinedSubMeshes.Add(i, new List<int>());
+                    combinedSubMeshes[i].Add(j);
                     print("this: " + i + ", targ: " + j);
                 }
             }
@@ -96,7 +97,8 @@ public class CombineMesh2 : MonoBehaviour
 
             if (combinedSubMeshes.ContainsKey(i))
             {
-                int[] temp_array = meshOther.GetTriangles(combinedSubMeshes[i]);
+                int[] temp_array = new int[0];
+                foreach (int j in combinedSubMeshes[i]) temp_array = CombineArrays(temp_array, meshOther.GetTriangles(j));
                 for (int j = 0; j < temp_array.Length; j++)
                 {
                     temp_array[j] += meshThis.vertices.Length;
@@ -117,6 +119,8 @@ public class CombineMesh2 : MonoBehaviour
 
         thisObj.GetComponent<MeshFilter>().mesh = combinedMesh;
         thisObj.GetComponent<MeshCollider>().sharedMesh = combinedMesh;
+        //a mesh made by an earlier combine belongs to nothing else now
+        if (meshThis.name == "combined mesh") Destroy(meshThis);
 
 
         Destroy(targObj);

@@ -27,5 +27,19 @@ public class CombineMeshTests : GameTest
 		Assert.Same(first.transform, face.parent);
 		Assert.True(second == null);
 		Assert.Single(Cats());
+
+		// One material on two submeshes: both submeshes' triangles join it.
+		GameObject block = new GameObject("block", typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider));
+		Mesh mesh = new Mesh { vertices = new Vector3[3], subMeshCount = 2 };
+		mesh.SetTriangles(new[] { 0, 1, 2 }, 0);
+		mesh.SetTriangles(new[] { 2, 1, 0 }, 1);
+		block.GetComponent<MeshFilter>().sharedMesh = mesh;
+		Material stone = new Material(Shader.Find("Standard"));
+		block.GetComponent<MeshRenderer>().sharedMaterials = new[] { stone, stone };
+		int triangles = combined.triangles.Length;
+		volume.SendMessage("OnTriggerEnter", block.GetComponent<Collider>());
+		Do("wait 7");
+		Assert.True(block == null);
+		Assert.Equal(triangles + 6, first.GetComponent<MeshFilter>().sharedMesh.triangles.Length);
 	}
 }
