@@ -3,8 +3,8 @@
  * actions until the panel has slid back. Start switches off the persistent actions on child
  * buttons, except those aimed at a MenuMotion or named in the ignore list. SetButton records the
  * clicked button and PlayAnim starts a run. LateUpdate then advances evalTime with unscaled time,
- * and EvaluateCurve places the panel. When a backward run ends, AnimCompleteInvoke re-enables the
- * stored button's actions and fires them.
+ * and EvaluateCurve places the panel. When a backward run ends, AnimCompleteInvoke fires the stored
+ * button's actions but those aimed at this panel, then makes the button wait for the panel again.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -198,14 +198,16 @@ public class MenuMotion : MonoBehaviour {
 	private void AnimCompleteInvoke () {
 		if(functionButton != null){
 			for(int i = 0; i < functionButton.onClick.GetPersistentEventCount(); i++){
-				//Enable the actions on the button except for the ignored functions.
-				if(IgnoreFunction(functionButton.onClick.GetPersistentMethodName(i))){
+				//Enable the actions on the button except for the ignored functions and this panel's own.
+				if(IgnoreFunction(functionButton.onClick.GetPersistentMethodName(i)) || functionButton.onClick.GetPersistentTarget(i) == this){
 					functionButton.onClick.SetPersistentListenerState(i, UnityEngine.Events.UnityEventCallState.Off);
 				}else{
 					functionButton.onClick.SetPersistentListenerState(i, UnityEngine.Events.UnityEventCallState.EditorAndRuntime);
 				}
 			}
 			functionButton.onClick.Invoke();
+			// Back to waiting, so the next click slides the panel first again.
+			AnimBeginDisableButton();
 		}
 	}
 	

@@ -1,7 +1,9 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 // J15 sound settings and pause, J16 sliding menus and pressed buttons.
@@ -47,6 +49,12 @@ public class SettingsTests : GameTest
 	public void MenusSlideAndAButtonActsOnceItsPanelSlidBack()
 	{
 		StartGame();
+		MenuMotion motion = Named("Menu").GetComponent<MenuMotion>();
+		Button stay = new GameObject("Stay", typeof(RectTransform)).AddComponent<Button>();
+		stay.transform.SetParent(Named("Menu").transform, false);
+		stay.onClick.AddPersistentListener(Named("FlushFontHolder").GetComponent<FlushFont>(), "ClearDynamicFont");
+		stay.onClick.AddPersistentListener(motion, "SetButton", stay);
+		stay.onClick.AddPersistentListener(motion, "PlayAnim", false);
 		Do("click MenuButton", "wait 2.5");
 		RectTransform menu = (RectTransform)Named("Menu").transform;
 		Assert.InRange(menu.anchoredPosition.y, 900, 1020);
@@ -68,5 +76,14 @@ public class SettingsTests : GameTest
 		Do("wait 2.6");
 		Assert.Equal(0, Game.scoreData.gameIsPaused);
 		Assert.False(Named("Menu").activeSelf);
+
+		// A button that leaves its panel open acts once the panel slid back, and so on each click.
+		Do("click MenuButton", "wait 5.1", "click Stay", "wait 10.5");
+		Assert.Single(Regex.Matches(log.ToString(), "Flushed Font"));
+		Assert.Equal(0, menu.anchoredPosition.y, 0);
+		Do("click Stay");
+		Assert.Single(Regex.Matches(log.ToString(), "Flushed Font"));
+		Do("wait 5.1");
+		Assert.Equal(2, Regex.Matches(log.ToString(), "Flushed Font").Count);
 	}
 }
