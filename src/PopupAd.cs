@@ -93,6 +93,7 @@ public class PopupAd : MonoBehaviour
     {
         if (canContinue && rewardType == RewardType.CONTINUE)
         {
+            canContinue = false;
             GameManager.Timer.time = Mathf.Max(60, GameManager.Timer.time);
             GameManager.Instance.roundData.lives = 9;
             totalScore.skipTally.gameObject.SetActive(true);

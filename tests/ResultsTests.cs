@@ -94,6 +94,14 @@ public class ResultsTests : GameTest
 		Assert.Equal("13", TextOf("TotalScore"));
 		Assert.False(Named("PopupPanel").activeSelf);
 		Assert.Equal(13, Game.MostCats);
+
+		// A later continue offer turned down leaves the round over.
+		Game.roundData.lives = 3;
+		Named("PopupAd").GetComponent<PopupAd>().ShowMe(PopupAd.RewardType.CONTINUE);
+		Do("click No");
+		Assert.True(Named("Results").activeSelf);
+		Assert.Equal(0, GameManager.Timer.time);
+		Assert.Equal(3, Game.roundData.lives);
 	}
 
 	[Fact]
