@@ -67,8 +67,10 @@ public class RigidBodyChunk : MonoBehaviour {
             }
             for (int i = 0; i < children.Length; i++) {
                 children[i].SetParent(gameObject.transform);
+                children[i].GetComponent<RigidBodyCombine>().rbc = this;
             }            
             currentChunkSize += other.currentChunkSize;
+            rb.mass = currentChunkSize;
             Destroy(other.gameObject);
         }
         return merged;
@@ -116,6 +118,7 @@ public class RigidBodyChunk : MonoBehaviour {
                         newCat.PlayCollisionSFX(true);
                         thisCat.PlayCollisionParticles(Mathf.Min(thisSticky, newSticky), point.point, point.normal);
                         CameraController.Instance.GetComponentInChildren<CatCannon>().RewardAnimation();
+                        break;
                     } else {
                         newCat.PlayCollisionSFX(false);
                     }
@@ -136,6 +139,7 @@ public class RigidBodyChunk : MonoBehaviour {
                         FixedJoint fj = gameObject.AddComponent<FixedJoint>();
                         fj.connectedBody = newChunk.rb;
                     }
+                    break;
                 }
             }            
             currentCollidingGo = collision.gameObject;

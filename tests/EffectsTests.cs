@@ -153,11 +153,9 @@ public class EffectsTests : GameTest
 		RigidBodyChunk upper = RigidBodyChunk.GenerateChunk(cats[cats.Length - 2].GetComponent<RigidBodyCombine>());
 		upper.Add(cats[cats.Length - 1].GetComponent<RigidBodyCombine>());
 		upper.transform.position = lower.transform.position + Vector3.up * 3;
-		Collision touch = new Collision
-		{
-			gameObject = upper.gameObject,
-			contacts = new[] { new ContactPoint { thisCollider = lower.GetComponentInChildren<Collider>(), otherCollider = upper.GetComponentInChildren<Collider>() } }
-		};
+		// Two contact points: the chunks still merge, or are joined, once.
+		ContactPoint contact = new ContactPoint { thisCollider = lower.GetComponentInChildren<Collider>(), otherCollider = upper.GetComponentInChildren<Collider>() };
+		Collision touch = new Collision { gameObject = upper.gameObject, contacts = new[] { contact, contact } };
 		lower.SendMessage("OnCollisionEnter", touch);
 		Do("wait 0.1");
 		Assert.True(upper == null);
@@ -170,9 +168,9 @@ public class EffectsTests : GameTest
 		big.transform.position = lower.transform.position + Vector3.up * 3;
 		Do("wait 0.1");
 		touch.gameObject = big.gameObject;
-		touch.contacts[0].otherCollider = big.GetComponentInChildren<Collider>();
+		touch.contacts[0].otherCollider = touch.contacts[1].otherCollider = big.GetComponentInChildren<Collider>();
 		lower.SendMessage("OnCollisionEnter", new Collision());
 		lower.SendMessage("OnCollisionEnter", touch);
-		Assert.Same(big.rb, lower.GetComponent<FixedJoint>().connectedBody);
+		Assert.Same(big.rb, lower.GetComponents<FixedJoint>().Single().connectedBody);
 	}
 }
