@@ -42,7 +42,8 @@ public class Star : MonoBehaviour {
     }
 
     private void OnTriggerEnter(Collider collider) {
-        bool isCat = GetCatObject(collider).tag.Equals("Cat");
+        GameObject cat = GetCatObject(collider);
+        bool isCat = cat != null && cat.tag.Equals("Cat");
         if (!isCat && catColliderCount <= 0) {
             Destroy(gameObject);
         } else {
@@ -63,7 +64,8 @@ public class Star : MonoBehaviour {
     }
 
 	private void OnTriggerExit(Collider collider) {
-        if (GetCatObject(collider).tag.Equals("Cat")) {
+        GameObject cat = GetCatObject(collider);
+        if (cat != null && cat.tag.Equals("Cat")) {
             catColliderCount--;
             if (catColliderCount <= 0) {
                 starSound.Stop();
@@ -72,7 +74,8 @@ public class Star : MonoBehaviour {
     }
 
     private void OnTriggerStay(Collider collider) { 
-        if (GetCatObject(collider).tag.Equals("Cat")) { 
+        GameObject cat = GetCatObject(collider);
+        if (cat != null && cat.tag.Equals("Cat")) { 
         } 
     }
 

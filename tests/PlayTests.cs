@@ -181,6 +181,12 @@ public class PlayTests : GameTest
 		Assert.InRange(GameManager.Timer.time, time + 19, time + 20);
 		Assert.Equal(Game.Stardust.ToString(), TextOf("Stardust"));
 		Assert.Contains(UIManager.Instance.GetComponentsInChildren<StarCollectAnim>(), a => a.name == "StarCollect(Clone)");
+
+		// Anything but a cat takes a star away.
+		Star other = Object.FindObjectOfType<Star>();
+		other.SendMessage("OnTriggerEnter", new GameObject("rock").AddComponent<BoxCollider>());
+		Do("wait 0.1");
+		Assert.True(other == null);
 	}
 
 	[Fact]
