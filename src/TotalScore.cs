@@ -44,7 +44,8 @@ public class TotalScore : MonoBehaviour {
 
         if (targetCatScore == 0 && GameManager.Instance.roundData.roundType != 0)
         {
-            AdPrompt();
+            UpdateImmediately();
+            skipTally.gameObject.SetActive(false);
         }
     }
 
@@ -84,6 +85,9 @@ public class TotalScore : MonoBehaviour {
 
     public void UpdateImmediately()
     {
+        // A skip before the tally began ends it here; the tally does not start after it.
+        CancelInvoke("StartTally");
+        targetHeightScore = GameManager.Instance.roundData.totalHeight;
         isScoreDone = true;
         currentCatScore = targetCatScore;
         AudioSource audio = GetComponent<AudioSource>();

@@ -51,6 +51,22 @@ public class ResultsTests : GameTest
 	}
 
 	[Fact]
+	public void ARoundIsCountedOnceWhenSkippedEarlyOrEndedWithNoCats()
+	{
+		Tower(3);
+		EndRound();
+		Do("click Skip", "wait 1");
+		Assert.Equal(3, Game.TotalCats);
+		Assert.Equal(3, Game.BestHeight);
+
+		Do("click PlayAgain", "wait 0.1", "tap 540 960", "star", "fall");
+		EndRound();
+		Do("wait 1");
+		Assert.Equal(0, Game.roundData.totalScore);
+		Assert.Equal(1, Game.TotalStars);
+	}
+
+	[Fact]
 	public void TheBlurbFitsTheCatCount()
 	{
 		StartGame();

@@ -412,6 +412,11 @@ namespace UnityEngine
             EngineHost.Invokes.Add(new EngineHost.Pending { owner = this, method = methodName, due = Time.time + time });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            EngineHost.Invokes.RemoveAll(p => p.owner == this && p.method == methodName);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this, routine = routine };
