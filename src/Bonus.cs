@@ -39,7 +39,7 @@ public class Bonus : MonoBehaviour
     void Update()
     {
         Vector3 newPos = transform.position;
-        newPos.y -= 50 * (Screen.height / 400) * Time.deltaTime;
+        newPos.y -= 50 * (Screen.height / 400f) * Time.deltaTime;
         transform.position = newPos;
         if(Time.time - startTime > .5f)
         {

@@ -20,6 +20,7 @@ public class CatReference : MonoBehaviour {
         CatReference catRef = catGameObject.GetComponent<CatReference>();
         this.catCollision = catRef.catCollision;
         this.stickyCollision = catRef.stickyCollision;
+        this.boxCollision = catRef.boxCollision;
         this.collisionParticles = catRef.collisionParticles;
 
         if (this.catGameObject.GetComponent<AudioSource>() == null)

@@ -118,7 +118,7 @@ public class RoundData : AnalyticsBase
 			{"Post-Continue Height", postContdHeight},
 			{"Pre-Continue Shticky Cats", preContdShtickyCats},
 			{"Post-Continue Shticky Cats", postContdShtickyCats},
-			{"Tutorial Completion", doubledStardust},
+			{"Tutorial Completion", GameManager.Instance.gameplayData.tutorialIsDone},
 			{"Doubled Stardust", doubledStardust},
 			{"Pre-Continue Round Time (s)", preContdTime},
 			{"Post-Continue Round Time (s)", postContdTime},

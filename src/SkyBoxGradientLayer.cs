@@ -13,7 +13,7 @@ public class SkyBoxGradientLayer : SkyBoxLayer {
 
     public override void setCamInfo(Vector3 pos, Vector3 scale) {
         base.setCamInfo(pos, scale);
-        double val = Mathf.Max(0f, Mathf.Min(maxHeight, transform.localPosition.y - offset.y - minHeight));
+        double val = Mathf.Max(0f, Mathf.Min(maxHeight - minHeight, transform.localPosition.y - offset.y - minHeight));
         val /= maxHeight - minHeight;
         mat.SetColor("_Tint", gradient.Evaluate((float)val));
     }

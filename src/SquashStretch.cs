@@ -73,7 +73,7 @@ public class SquashStretch : MonoBehaviour {
                 transform.GetChild(i).transform.localPosition = transformedPos;
             }
             mesh.vertices = transformedVertices;
-        } else if (removeUnderThreshold && counter >= wait / Time.fixedDeltaTime) {
+        } else if (removeUnderThreshold && counter >= wait / Time.deltaTime) {
             Destroy(this);
         }
     }

@@ -15,10 +15,7 @@ public class Sticky : MonoBehaviour {
 
             AudioClip[] clips = Resources.LoadAll<AudioClip>("Sounds/Cat Sounds/");
 
-            int clipnum = Random.Range(0, clips.Length - 1);
-            if (clipnum >= 2) {
-                clipnum--;
-            }
+            int clipnum = Random.Range(0, clips.Length);
 
             source.clip = clips[clipnum];
             source.Play();

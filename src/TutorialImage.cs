@@ -10,7 +10,7 @@ public class TutorialImage : MonoBehaviour {
     }
 	
 	void Update () {
-        timer -= Time.fixedDeltaTime;
+        timer -= Time.unscaledDeltaTime;
         if (timer <= 0f) {
             UIManager.Instance.BlockInput.SetActive(false);
         }

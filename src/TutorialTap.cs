@@ -33,7 +33,7 @@ public class TutorialTap : MonoBehaviour {
 	void Update () {
 		lerpTime += Time.deltaTime;
 		float xScale = Mathf.Lerp (startScaleX, endScaleX, lerpTime);
-		float yScale = Mathf.Lerp (startScaleX, endScaleX, lerpTime);
+		float yScale = Mathf.Lerp (startScaleY, endScaleY, lerpTime);
 		float alpBlend = Mathf.Lerp (1f, 0f, lerpTime);
 		
 		transform.localScale = new Vector3 (xScale, yScale, placeholderZ);

@@ -260,7 +260,11 @@ public class Unlockables {
 					// For example, state 1 marks the entry new only, 2 marks it new and unlocked,
 					// and 3 unlocks it only; a missing key leaves it locked.
 					if ( prefsVal < 3 ) skin.isNew = true;
-					if ( prefsVal > 1 ) Unlockables.Unlock(key);
+					if ( prefsVal > 1 ) {
+						// Unlock writes 3, so the saved state is put back to keep a new entry new.
+						Unlockables.Unlock(key);
+						PlayerPrefs.SetInt(key, prefsVal);
+					}
 				}
 			}
 		}
