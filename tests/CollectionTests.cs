@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J13 the collection and shop, J14 hats on cats, and the unlock rules of Unlockables.
+// The collection and shop, hats on cats, and the unlock rules of Unlockables.
 public class CollectionTests : GameTest
 {
 	[Fact]

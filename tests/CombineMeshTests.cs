@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J20: cats that enter a CombineVolume are merged by CombineMesh2.
+// Cats that enter a CombineVolume are merged by CombineMesh2.
 public class CombineMeshTests : GameTest
 {
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J17 tutorial hints, J19 effects, J21 far chunks settling, and the chunk merge rule.
+// Tutorial hints, effects, far chunks settling, and the chunk merge rule.
 public class EffectsTests : GameTest
 {
 	[Fact]

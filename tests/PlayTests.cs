@@ -4,8 +4,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// J3 throwing, J4 height and stars, J5 the camera, J6 sticking, J7 losing a cat, J8 catching a
-// star, J9 the timer, J10 the HUD, and the rules they rest on.
+// Throwing, height and stars, the camera, sticking, losing a cat, catching a star, the timer,
+// the HUD, and the rules they rest on.
 public class PlayTests : GameTest
 {
 	static GameObject Newest() { return Cats().Last(); }

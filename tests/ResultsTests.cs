@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J11 the results and best scores, J12 the video rewards.
+// The results and best scores, the video rewards.
 public class ResultsTests : GameTest
 {
 	// The tutorial, then more cats landed on the tower, up to a tower as high as its cats.

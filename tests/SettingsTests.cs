@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// J15 sound settings and pause, J16 sliding menus and pressed buttons.
+// Sound settings and pause, sliding menus and pressed buttons.
 public class SettingsTests : GameTest
 {
 	[Fact]

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// J1 intro comic, J2 a round's start, J18 analytics, J22 the difficulty preset, and the saved
-// progress that GameManager and VolumeControl keep.
+// The intro comic, a round's start, analytics, the difficulty preset, and the saved progress
+// that GameManager and VolumeControl keep.
 public class StartTests : GameTest
 {
 	[Fact]
