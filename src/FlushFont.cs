@@ -10,7 +10,7 @@ public class FlushFont : MonoBehaviour {
 		if(fontResource != null)
 		{
 			fontResource.characterInfo = null;
-			Object[] textComponents = Resources.FindObjectsOfTypeAll( typeof( Text ) ) as Text[]; // get all UI.Text
+			Object[] textComponents = Resources.FindObjectsOfTypeAll( typeof( Text ) ); // get all UI.Text
 
 			foreach( Text textComponent in textComponents )
 			{

@@ -31,7 +31,7 @@ public class KillCats : MonoBehaviour
             // second time.
             currentKill = cat;
 
-            AudioSource catScreamAS = gameObject.AddComponent<AudioSource>() as AudioSource;
+            AudioSource catScreamAS = gameObject.AddComponent<AudioSource>();
             catScreamAS.outputAudioMixerGroup = GameManager.VolumeControl.SFX;
             AudioClip[] cScreams = Resources.LoadAll<AudioClip>("Sounds/Death Sounds/");
             catScreamAS.clip = cScreams[UnityEngine.Random.Range(0, cScreams.Length)];

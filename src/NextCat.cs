@@ -51,7 +51,7 @@ public class NextCat : MonoBehaviour {
         catCounter = (catCounter >= 15) ? 0 : catCounter;
         catCounter++;
 
-        GameObject cat = (GameObject)Instantiate(catShapes[nextCatShape], position, rotation);
+        GameObject cat = Instantiate(catShapes[nextCatShape], position, rotation);
         // Adds the prefab's own rotation on top of the rotation passed in.
         cat.transform.Rotate(catShapes[nextCatShape].transform.rotation.eulerAngles);
         
