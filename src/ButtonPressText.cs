@@ -31,7 +31,7 @@ public class ButtonPressText : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         if (!isDown )
         {
             tempTrans = new Vector3(0, -moveAmount, 0);
-            textTrans.transform.position += tempTrans;
+            textTrans.position += tempTrans;
             if (hasSubtitle)
             {
                 subtitle.transform.position += tempTrans;
@@ -47,7 +47,7 @@ public class ButtonPressText : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         if (isDown)
         {
             tempTrans = new Vector3(0, moveAmount, 0);
-            textTrans.transform.position += tempTrans;
+            textTrans.position += tempTrans;
             if (hasSubtitle)
             {
                 subtitle.transform.position += tempTrans;
@@ -63,7 +63,7 @@ public class ButtonPressText : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         if (isTapped)
         {
             tempTrans = new Vector3(0, -moveAmount, 0);
-            textTrans.transform.position += tempTrans;
+            textTrans.position += tempTrans;
             if (hasSubtitle)
             {
                 subtitle.transform.position += tempTrans;
@@ -79,7 +79,7 @@ public class ButtonPressText : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         if (isTapped && isDown)
         {
             tempTrans = new Vector3(0, moveAmount, 0);
-            textTrans.transform.position += tempTrans;
+            textTrans.position += tempTrans;
             if (hasSubtitle)
             {
                 subtitle.transform.position += tempTrans;

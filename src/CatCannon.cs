@@ -54,7 +54,7 @@ public class CatCannon : MonoBehaviour
 			diff.y += 2f;
 
 			diff.Normalize ();
-			diff *= launchVelocity * this.transform.parent.GetComponent<Transform> ().localScale.x;
+			diff *= launchVelocity * this.transform.parent.localScale.x;
 			diff.Scale (new Vector3 (75, 100, 75));
 			rb.AddForce (diff);
 
@@ -79,8 +79,7 @@ public class CatCannon : MonoBehaviour
 		{
 			starGenerator.UpdateStars (cat.transform.position.y);
 		}
-		GameObject[] catContainer = new GameObject[100];
-		catContainer = FindObjectsOfType<GameObject> ();
+		GameObject[] catContainer = FindObjectsOfType<GameObject> ();
 
 		//determine the highest currently placed cat
 		foreach(GameObject element in catContainer)
@@ -226,16 +225,13 @@ public class CatCannon : MonoBehaviour
 	float CalculateCylinderContactPt(Vector3 cylinderCapA, Vector3 cylinderCapB, Vector3 _catPos, float _radius)
 	{
 		//calculate the distance between the cat and the cylinder's central axis
-		var cylinder = new Vector3();
-		cylinder = cylinderCapB - cylinderCapA;
+		Vector3 cylinder = cylinderCapB - cylinderCapA;
 		cylinder.Normalize();
 
-		var rayV = new Vector3();
-		rayV = _catPos - cylinderCapA;
+		Vector3 rayV = _catPos - cylinderCapA;
 
 		//component of the cat's offset perpendicular to the cylinder axis
-		var leftOver = new Vector3();
-		leftOver = _catPos - ((Vector3.Dot(cylinder, rayV) * cylinder) + cylinderCapA);
+		Vector3 leftOver = _catPos - ((Vector3.Dot(cylinder, rayV) * cylinder) + cylinderCapA);
 
 		float distanceToAxis = leftOver.magnitude;
 

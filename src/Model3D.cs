@@ -7,6 +7,6 @@ public class Model3D : MonoBehaviour {
 	}
 	
 	private void FixedUpdate () {
-		transform.gameObject.transform.Rotate(new Vector3(0, 0.5f, 0));
+		transform.Rotate(new Vector3(0, 0.5f, 0));
 	}
 }

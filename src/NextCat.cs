@@ -113,9 +113,7 @@ public class NextCat : MonoBehaviour {
     }
 
     public Color ColorFromOutline(Material mat) {
-        Color color = new Color();
-        color = mat.GetColor("_Color");
-        return color;
+        return mat.GetColor("_Color");
     }
 
     /// <summary>

@@ -25,8 +25,7 @@ public class RigidBodyCombine : MonoBehaviour {
                     rbc = RigidBodyChunk.GenerateChunk(this);
                     rbc.Add(combine);
 
-                    Vector3 force = Vector3.zero;
-                    force = rb.velocity + combine.rb.velocity;
+                    Vector3 force = rb.velocity + combine.rb.velocity;
                     rbc.rb.AddForce(force, ForceMode.Impulse);
 
                     GetComponent<CatReference>().PlayCollisionSFX(true, true);

@@ -35,7 +35,7 @@ public class SquashStretch : MonoBehaviour {
 
         childPos = new Vector3[transform.childCount];
         for (int i = 0; i < transform.childCount; i++) {
-            childPos[i] = transform.GetChild(i).transform.localPosition;
+            childPos[i] = transform.GetChild(i).localPosition;
         }
     }
 	
@@ -70,7 +70,7 @@ public class SquashStretch : MonoBehaviour {
                     continue;
                 }
                 Vector3 transformedPos = m.MultiplyPoint3x4(childPos[i]);
-                transform.GetChild(i).transform.localPosition = transformedPos;
+                transform.GetChild(i).localPosition = transformedPos;
             }
             mesh.vertices = transformedVertices;
         } else if (removeUnderThreshold && counter >= wait / Time.deltaTime) {

@@ -309,17 +309,14 @@ public class Unlockables {
 	}
 
 	public static void Unlock (string key) {
-		System.Collections.Generic.Dictionary<string, CatSkin> allSkinsStored = AllCatSkins;
-		System.Collections.Generic.Dictionary<string, Item> allItemsStored = AllItems;
-
 		// Skins take priority, and a key that is already unlocked is not added twice; the skin's
 		// material is loaded into its color's list.
-		if ( !Unlockables.UnlockedCatSkins.ContainsKey(key) && allSkinsStored.ContainsKey(key) ) {
-			CatSkin skin = allSkinsStored[key];
+		if ( !Unlockables.UnlockedCatSkins.ContainsKey(key) && AllCatSkins.ContainsKey(key) ) {
+			CatSkin skin = AllCatSkins[key];
 			UnlockedCatSkins.Add(key, skin);
 			CatMaterials[skin.color].Add(Unlockables.Load(skin));
-		} else if ( !Unlockables.UnlockedItems.ContainsKey(key) && allItemsStored.ContainsKey(key) ) {
-			UnlockedItems.Add(key, allItemsStored[key]);
+		} else if ( !Unlockables.UnlockedItems.ContainsKey(key) && AllItems.ContainsKey(key) ) {
+			UnlockedItems.Add(key, AllItems[key]);
 		}
 
 		// Written for every key, even one in neither table, and it clears the saved new state; the
