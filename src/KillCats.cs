@@ -42,7 +42,7 @@ public class KillCats : MonoBehaviour
 
             GameManager.Instance.roundData.AddCatsLost(1);
 
-            if (GameManager.Instance.roundData.roundType == 0) // Cat-Count Mode
+            if (GameManager.Instance.roundData.roundType == RoundType.Singleplayer) // Cat-Count Mode
             {
                 GameManager.Instance.roundData.lives--;
             }

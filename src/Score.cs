@@ -11,7 +11,7 @@ public class Score : MonoBehaviour
 	void Start ()
 	{
 		score = GetComponent<Text>();
-		isSandbox = GameManager.Instance.roundData.roundType == 0;
+		isSandbox = GameManager.Instance.roundData.roundType == RoundType.Singleplayer;
 		Height.SetActive(!isSandbox);
 		Cats.SetActive(isSandbox);
 	}

@@ -20,7 +20,7 @@ public class Timer : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
-        if (GameManager.Instance.roundData.roundType == 0)
+        if (GameManager.Instance.roundData.roundType == RoundType.Singleplayer)
         {
             transform.parent.gameObject.SetActive(false);
         }

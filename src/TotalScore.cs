@@ -42,7 +42,7 @@ public class TotalScore : MonoBehaviour {
 		targetHeightScore = GameManager.Instance.roundData.totalHeight;
         lerpTime = 0f;
 
-        if (targetCatScore == 0 && GameManager.Instance.roundData.roundType != 0)
+        if (targetCatScore == 0 && GameManager.Instance.roundData.roundType != RoundType.Singleplayer)
         {
             UpdateImmediately();
             skipTally.gameObject.SetActive(false);
@@ -95,7 +95,7 @@ public class TotalScore : MonoBehaviour {
 
         audio.pitch = 1;
         audio.PlayOneShot(finale);
-        if (GameManager.Instance.roundData.roundType != 0)
+        if (GameManager.Instance.roundData.roundType != RoundType.Singleplayer)
         {
             AdPrompt();
         }
