@@ -23,7 +23,7 @@ public interface IAdAPITarget {
 public interface IInputTarget {
 
 	void Pan ( float deltaPan );
-	void Rotate ( float delatRotate );
+	void Rotate ( float deltaRotate );
 	void Zoom ( float deltaZoom );
 
 }

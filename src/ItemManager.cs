@@ -47,8 +47,8 @@ public class ItemManager : MonoBehaviour
             {
                 // Picks an unlocked item at random, then one of the types it supports; the integer
                 // Random.Range excludes its upper bound, so both indexes stay in range.
-                Item strItem = Unlockables.UnlockedItems.Values[Random.Range(0, Unlockables.UnlockedItems.Count)];
-                AttachItem(strItem, strItem.types[Random.Range(0, strItem.types.Count)]);
+                Item item = Unlockables.UnlockedItems.Values[Random.Range(0, Unlockables.UnlockedItems.Count)];
+                AttachItem(item, item.types[Random.Range(0, item.types.Count)]);
             }
         }
     }

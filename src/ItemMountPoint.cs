@@ -21,13 +21,13 @@ public class ItemMountPoint : MonoBehaviour
         }
     }
 
-    public void AttachItem(Item name)
+    public void AttachItem(Item unlockedItem)
     {
         // First clears all of the child objects in the game object
         Clear();
 
         // Instantiates the item, attaches it to the gameobject and moves it into position
-        GameObject item = Instantiate(Unlockables.Load(name));
+        GameObject item = Instantiate(Unlockables.Load(unlockedItem));
         item.transform.SetParent(transform);
         item.transform.localScale = Vector3.one;
         item.transform.localPosition = Vector3.zero;

@@ -87,7 +87,7 @@ public class MenuMotion : MonoBehaviour {
 	private bool IgnoreFunction (string s) {
 		bool ret = false;
 		for(int i = 0; i < ignoreNamed.Length && !ret; i++){
-			ret |= ignoreNamed[i] == s;;
+			ret |= ignoreNamed[i] == s;
 		}
 		return ret;
 	}

@@ -16,10 +16,10 @@ public class StarCollectAnim : MonoBehaviour {
 
     private void OnEnable() {
         tweenTarget = finalTarget;
-        int seedY = (finalTarget.y < transform.position.y) ? 1 : -1;
-        tweenTarget.y = transform.position.y + (250 * seedY);
-        int seedX = (finalTarget.x > transform.position.x) ? 1 : -1;
-        tweenTarget.x = transform.position.x + (200 * seedX);
+        int signY = (finalTarget.y < transform.position.y) ? 1 : -1;
+        tweenTarget.y = transform.position.y + (250 * signY);
+        int signX = (finalTarget.x > transform.position.x) ? 1 : -1;
+        tweenTarget.x = transform.position.x + (200 * signX);
         lerp = 0;
         speed = 100f * (Screen.width / 300);
     }

@@ -249,17 +249,17 @@ public class Unlockables {
 
 	public static void DictionaryInit ( System.Collections.IDictionary dictionary ) {
 		foreach ( string key in dictionary.Keys ) {
-			Unlockable skin = (Unlockable) dictionary[key];
+			Unlockable unlockable = (Unlockable) dictionary[key];
 
 			// DEFAULT entries are always unlocked, which also writes state 3 for them.
-			if (skin.unlockType == Unlockable.UnlockType.DEFAULT) {
+			if (unlockable.unlockType == Unlockable.UnlockType.DEFAULT) {
 				Unlockables.Unlock(key);
 			} else {
 				if (PlayerPrefs.HasKey(key)) {
 					int prefsVal = PlayerPrefs.GetInt(key);
 					// For example, state 1 marks the entry new only, 2 marks it new and unlocked,
 					// and 3 unlocks it only; a missing key leaves it locked.
-					if ( prefsVal < 3 ) skin.isNew = true;
+					if ( prefsVal < 3 ) unlockable.isNew = true;
 					if ( prefsVal > 1 ) {
 						// Unlock writes 3, so the saved state is put back to keep a new entry new.
 						Unlockables.Unlock(key);
@@ -297,15 +297,15 @@ public class Unlockables {
 	}
 
 	public static bool HasNew ( System.Collections.IDictionary dictionary ) {
-		bool newBool = false;
+		bool hasNew = false;
 		foreach ( string key in dictionary.Keys ) {
-			Unlockable skin = (Unlockable) dictionary[key];
-			if (skin.isNew == true) {
-				newBool = true;
+			Unlockable unlockable = (Unlockable) dictionary[key];
+			if (unlockable.isNew == true) {
+				hasNew = true;
 				break;
 			}
 		}
-		return newBool;
+		return hasNew;
 	}
 
 	public static void Unlock (string key) {
