@@ -39,7 +39,7 @@ public class GameVars : MonoBehaviour {
 		Time.malus = -10;
 		Time.maxBonus = 30;
 		Time.minBonus = 30;
-		Time.bonusIncrement = 00;
+		Time.bonusIncrement = 0;
 		Time.heightIncrement = 5;
 		
 		//Stars
