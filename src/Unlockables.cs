@@ -93,7 +93,7 @@ public class Item : Unlockable {
 	/// then the item is indexed; Dictionary.Add throws on a repeated key, so a duplicate key in the
 	/// data or a second call fails.
 	/// </summary>
-	public static new void Initialize ( Item[] items ) {
+	public static void Initialize ( Item[] items ) {
 		if ( items == null ) return;
 		Unlockable.Initialize( items );
 
@@ -154,7 +154,7 @@ public class CatSkin : Unlockable {
 	/// Follows the same pattern for skins: an unknown color string logs a warning and leaves BLACK,
 	/// the first enum value, and a duplicate key throws when it is indexed.
 	/// </summary>
-	public static new void Initialize ( CatSkin[] skins ) {
+	public static void Initialize ( CatSkin[] skins ) {
 		if ( skins == null ) return;
 		Unlockable.Initialize( skins );
 		foreach ( CatSkin skin in skins ) {
